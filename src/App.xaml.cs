@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using Sensor.Properties;
 using SensorCore;
 
@@ -33,9 +33,15 @@ namespace Sensor
                 Logging.Error("Exception logged " + result, null);
                 MessageBox.Show("An unexpected error occurred. If this keeps happening please contact us via support@zendadex.example", "ZENDADEX Sensor");
             };
+            TaskScheduler.UnobservedTaskException += TaskScheduler_UnobservedTaskException;
 
             Logging.LoggingEnabled = true;
             Logging.Init();
+            Squirrel.SquirrelAwareApp.HandleEvents(onInitialInstall: version =>
+            {
+                using (var updateManager = new Squirrel.UpdateManager(SensorShared.ReleaseSettings.UpdateUrl))
+                    CreateShortcutForThisExe(updateManager);
+            });
 
             // Program data lives next to the executing assembly. This is set in the constructor,
             // before the main window named in StartupUri is created.
@@ -63,6 +69,7 @@ namespace Sensor
             // The key must match the resource in App.xaml, or FindResource throws. Fetching it
             // creates the tray icon.
             AppTrayIcon = (TaskbarIcon)FindResource("TrayIcon");
+            AppTrayIcon.ForceCreate(false);
         }
 
         public static void CreateShortcutForThisExe(Squirrel.IUpdateManager This)

@@ -1,0 +1,7 @@
+namespace SensorShared
+{
+    public static class AppStateManager
+    {
+        public static bool IsOldVersionStillInstalled { get; set; }
+    }
+}
