@@ -38,6 +38,15 @@ namespace SensorCore.Tests
         }
 
         [Fact]
+        public void AnEmptyFakeFolderGivesNoFrame()
+        {
+            var sensorMain = StartWithFakeImages();
+            sensorMain.GameManager.LoadFakeImage();
+            double takenTimeInMs;
+            Assert.False(sensorMain.DoMainLoopTick(out takenTimeInMs));
+        }
+
+        [Fact]
         public void UpdateCheckReportsTheNewVersionOrTheFailure()
         {
             var releases = Path.Combine(Directories.AppData, "releases");
