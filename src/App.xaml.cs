@@ -75,7 +75,7 @@ namespace Sensor
         public static void CreateShortcutForThisExe(Squirrel.IUpdateManager This)
         {
             This.CreateShortcutsForExecutable(
-                Path.GetDirectoryName(Path.GetFileName(Assembly.GetEntryAssembly().Location)) + "\\Update.exe",
+                Path.GetDirectoryName(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)) + "\\Update.exe",
                 Squirrel.ShortcutLocation.Desktop | Squirrel.ShortcutLocation.StartMenu, false, null, null);
         }
 
@@ -135,14 +135,12 @@ namespace Sensor
 
         private void AutostartEnabled_OnClick(object sender, RoutedEventArgs e)
         {
-            // Flips the stored flag instead of reading the check mark, so the two stay in step
-            // only if they start out equal.
-            SensorShared.AppDataConfig.Instance.EnableAutoStart = !SensorShared.AppDataConfig.Instance.EnableAutoStart;
+            SensorShared.AppDataConfig.Instance.EnableAutoStart = ((MenuItem)e.Source).IsChecked;
         }
 
         private void Alternate_OnClick(object sender, RoutedEventArgs e)
         {
-            SensorShared.AppDataConfig.Instance.AlternateRecognitionMode = !SensorShared.AppDataConfig.Instance.AlternateRecognitionMode;
+            SensorShared.AppDataConfig.Instance.AlternateRecognitionMode = ((MenuItem)e.Source).IsChecked;
         }
 
         private void MenuItem_OnClick(object sender, RoutedEventArgs e)

@@ -55,13 +55,13 @@ namespace Squirrel
         }
 
         /// <summary>
-        /// Writes an internet shortcut to exeName, taken relative to the install root (the parent
-        /// of the app's folder), into each folder that the flags name.
+        /// Writes an internet shortcut to exeName, a full path or one relative to the install root
+        /// (the parent of the app's folder), into each folder that the flags name.
         /// </summary>
         public void CreateShortcutsForExecutable(string exeName, ShortcutLocation locations, bool updateOnly, string programArguments, string icon)
         {
             var root = Path.GetDirectoryName(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location));
-            var target = new Uri(Path.Combine(root, exeName.TrimStart('\\', '/'))).AbsoluteUri;
+            var target = new Uri(Path.Combine(root, exeName)).AbsoluteUri;
             foreach (var location in new[] { ShortcutLocation.Desktop, ShortcutLocation.StartMenu }.Where(l => locations.HasFlag(l)))
             {
                 var folder = Environment.GetFolderPath(location == ShortcutLocation.Desktop ? Environment.SpecialFolder.DesktopDirectory : Environment.SpecialFolder.StartMenu);
