@@ -72,14 +72,14 @@ namespace Sensor
             AppTrayIcon.ForceCreate(false);
         }
 
-        public static void CreateShortcutForThisExe(Squirrel.IUpdateManager This)
+        public static void CreateShortcutForThisExe(Squirrel.IUpdateManager updateManager)
         {
-            This.CreateShortcutsForExecutable(
+            updateManager.CreateShortcutsForExecutable(
                 Path.GetDirectoryName(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)) + "\\Update.exe",
                 Squirrel.ShortcutLocation.Desktop | Squirrel.ShortcutLocation.StartMenu, false, null, null);
         }
 
-        public static void RemoveShortcutForThisExe(Squirrel.IUpdateManager This)
+        public static void RemoveShortcutForThisExe(Squirrel.IUpdateManager updateManager)
         {
         }
 
@@ -143,7 +143,7 @@ namespace Sensor
             SensorShared.AppDataConfig.Instance.AlternateRecognitionMode = ((MenuItem)e.Source).IsChecked;
         }
 
-        private void MenuItem_OnClick(object sender, RoutedEventArgs e)
+        private void Website_OnClick(object sender, RoutedEventArgs e)
         {
             System.Diagnostics.Process.Start("https://zendadex.example");
         }
