@@ -27,7 +27,7 @@ namespace Sensor
         /// window would replace it.
         /// </summary>
         public static MainWindow Instance;
-        private DispatcherTimer _timer1;
+        private DispatcherTimer _timer;
         private bool _firstCall = true;
         DateTime _lastForcedGcCall = DateTime.Now;
         private SensorMain _sensorMain = new SensorMain();
@@ -49,7 +49,7 @@ namespace Sensor
         {
             get
             {
-                return _timer1;
+                return _timer;
             }
         }
 
@@ -84,7 +84,7 @@ namespace Sensor
                 {
                     directShowDialog = true;
                     //Use the dispatcher to close splash on the main thread
-                    splash.Dispatcher.Invoke((Action)(() => splash.Close()));
+                    splash.Dispatcher.Invoke(() => splash.Close());
                 }
                 // Invoke blocks until the loop is running, and the DispatcherTimer created there
                 // must belong to the UI thread's dispatcher.
@@ -94,7 +94,7 @@ namespace Sensor
                 {
                     Thread.Sleep(2000);
                     //Use the dispatcher to close splash on the main thread
-                    splash.Dispatcher.Invoke((Action)(() => splash.Close()));
+                    splash.Dispatcher.Invoke(() => splash.Close());
                 }
             })
 
@@ -110,12 +110,12 @@ namespace Sensor
         {
             // Bootstrap finishes before the first tick is scheduled.
             _sensorMain.StartBootstrap();
-            _timer1 = new System.Windows.Threading.DispatcherTimer();
-            _timer1.Tick += new EventHandler(DispatcherTimer_Tick);
+            _timer = new System.Windows.Threading.DispatcherTimer();
+            _timer.Tick += new EventHandler(DispatcherTimer_Tick);
             // 300 ms gives about three ticks a second. Ticks run on the UI thread, so a slow tick
             // delays the next.
-            _timer1.Interval = new TimeSpan(0, 0, 0, 0, 300);
-            _timer1.Start();
+            _timer.Interval = new TimeSpan(0, 0, 0, 0, 300);
+            _timer.Start();
         }
 
         BitmapImage BitmapToImageSource(System.Drawing.Bitmap bitmap)
@@ -159,8 +159,7 @@ namespace Sensor
                         Width = pictureBox1.Width;
                         Height = pictureBox1.Height;
 
-                        var debugText = _sensorMain.GameManager.GetFullDebugString();
-                        textBoxDetails.Text = debugText;
+                        textBoxDetails.Text = _sensorMain.GameManager.GetFullDebugString();
                         textBoxDetails.Visibility = Visibility.Visible;
                     }
                 }
@@ -175,8 +174,7 @@ namespace Sensor
                 // The interval is changed only on the first fake-mode tick; later ticks keep it.
                 if (_firstCall)
                 {
-                    var newValue = PUBGSensor.DebugSettings.IsFakeGame ? PUBGSensor.DebugSettings.FakeGameTimePerFrameInMs : PUBGSensor.DebugSettings.FakeTimePerFrameInMs;
-                    _timer1.Interval = new TimeSpan(0, 0, 0, 0, newValue);
+                    _timer.Interval = new TimeSpan(0, 0, 0, 0, PUBGSensor.DebugSettings.IsFakeGame ? PUBGSensor.DebugSettings.FakeGameTimePerFrameInMs : PUBGSensor.DebugSettings.FakeTimePerFrameInMs);
                     _firstCall = false;
                 }
             }
