@@ -50,8 +50,7 @@ namespace Sensor
             // A failing old-install check is only logged, and startup goes on.
             try
             {
-                var oldVersionDetected = OldVersionHelper.IsOldVersionStillExisting();
-                if (oldVersionDetected)
+                if (OldVersionHelper.IsOldVersionStillExisting())
                 {
                     Logging.Error("Old Sensor version still installed", null);
                     SensorShared.AppStateManager.IsOldVersionStillInstalled = true;
@@ -89,7 +88,7 @@ namespace Sensor
         private void TaskScheduler_UnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs e)
         {
             Logging.Error("exception3 ", null);
-            MessageBox.Show(e.Exception.ToString() + " " + sender.ToString() + "", "an unhandeled exception occured3 ");
+            MessageBox.Show(e.Exception.ToString() + " " + sender.ToString(), "an unhandeled exception occured3 ");
 
         }
 
@@ -110,16 +109,14 @@ namespace Sensor
         private void ScreenshotDebug_OnClick(object sender, RoutedEventArgs e)
         {
             Logging.Info("Screenshot Debug toggled");
-            var menuItem = ((MenuItem)e.Source);
             // A checkable item has already flipped IsChecked when Click fires, so the new state
             // goes to both the debug setting and the window's checkbox.
-            Sensor.MainWindow.Instance.screenshotCheckBox.IsChecked = PUBGSensor.DebugSettings.ScreenshotStorageEnabled = menuItem.IsChecked;
+            Sensor.MainWindow.Instance.screenshotCheckBox.IsChecked = PUBGSensor.DebugSettings.ScreenshotStorageEnabled = ((MenuItem)e.Source).IsChecked;
         }
 
         private void Enabled_OnClick(object sender, RoutedEventArgs e)
         {
-            var menuItem = ((MenuItem)e.Source);
-            SensorMain.Instance.IsSensorEnabled = menuItem.IsChecked;
+            SensorMain.Instance.IsSensorEnabled = ((MenuItem)e.Source).IsChecked;
            
         }
 
@@ -150,9 +147,8 @@ namespace Sensor
 
         private void About_OnClick(object sender, RoutedEventArgs e)
         {
-           var aboutWindow = new AboutWindow();
             // Modal: blocks until the window closes.
-            aboutWindow.ShowDialog();
+            new AboutWindow().ShowDialog();
         }
     }
 }
